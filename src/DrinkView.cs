@@ -14,8 +14,6 @@ using Android.Animation;
 using Android.Graphics.Drawables.Shapes;
 using Android.Text;
 
-using FenviVio.Daily.Core;
-
 namespace FenviVio.Daily.Droid
 {
 	public class DrinkView : Fragment

@@ -12,6 +12,7 @@ using Android.Content.PM;
 
 namespace FenviVio.Daily.Droid
 {
+    [Activity(LaunchMode = LaunchMode.SingleTop)]
     public class MainActivity : Activity
     {
         private Fragment _welcomeViewFragment, _contactViewFragment,_mealViewFragment,_drinkViewFragment;

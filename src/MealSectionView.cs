@@ -99,7 +99,7 @@ namespace FenviVio.Daily.Droid
                 linearOfImages.AddView(imageLayout);
                 _proteinButtons.Add(imageLayout);
 
-                imageLayout.FindViewById<ImageButton>(Resource.Id.Button).Click += (sender, e) =>
+                imageLayout.FindViewById<ImageButton>(Resource.Id.imgBtnWithText).Click += (sender, e) =>
                 {
                     // The clicked button is found by its inner ImageButton. The index is -1 if no
                     // button matches.

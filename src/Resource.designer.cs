@@ -124,6 +124,72 @@ namespace FenviVio.Daily.Droid {
 			// aapt resource value: 0x7f020020
 			public const int splash = 2130837536;
 			
+			// aapt resource value: 0x7f020021
+			public const int Body = 2130837537;
+			
+			// aapt resource value: 0x7f020022
+			public const int Fish_Char = 2130837538;
+			
+			// aapt resource value: 0x7f020023
+			public const int Fish_Cod = 2130837539;
+			
+			// aapt resource value: 0x7f020024
+			public const int Fish_Herring = 2130837540;
+			
+			// aapt resource value: 0x7f020025
+			public const int Fish_Perch = 2130837541;
+			
+			// aapt resource value: 0x7f020026
+			public const int Fish_Salmon = 2130837542;
+			
+			// aapt resource value: 0x7f020027
+			public const int Fish_Sardine = 2130837543;
+			
+			// aapt resource value: 0x7f020028
+			public const int Fish_Seafood = 2130837544;
+			
+			// aapt resource value: 0x7f020029
+			public const int Fish_Sole = 2130837545;
+			
+			// aapt resource value: 0x7f02002a
+			public const int Fish_Trout = 2130837546;
+			
+			// aapt resource value: 0x7f02002b
+			public const int Fish_Tuna = 2130837547;
+			
+			// aapt resource value: 0x7f02002c
+			public const int Icon = 2130837548;
+			
+			// aapt resource value: 0x7f02002d
+			public const int Mnf_Cheese = 2130837549;
+			
+			// aapt resource value: 0x7f02002e
+			public const int Mnf_CottageCheese = 2130837550;
+			
+			// aapt resource value: 0x7f02002f
+			public const int Mnf_Eggs = 2130837551;
+			
+			// aapt resource value: 0x7f020030
+			public const int Mnf_Yogurt = 2130837552;
+			
+			// aapt resource value: 0x7f020031
+			public const int Poultry_Duck = 2130837553;
+			
+			// aapt resource value: 0x7f020032
+			public const int Poultry_Turkey = 2130837554;
+			
+			// aapt resource value: 0x7f020033
+			public const int Settings = 2130837555;
+			
+			// aapt resource value: 0x7f020034
+			public const int StartBowl = 2130837556;
+			
+			// aapt resource value: 0x7f020035
+			public const int Stop = 2130837557;
+			
+			// aapt resource value: 0x7f020036
+			public const int WhiteRound = 2130837558;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -233,6 +299,69 @@ namespace FenviVio.Daily.Droid {
 			// aapt resource value: 0x7f080020
 			public const int webview = 2131230752;
 			
+			// aapt resource value: 0x7f080021
+			public const int ExpandCollapseButton = 2131230753;
+			
+			// aapt resource value: 0x7f080022
+			public const int LinearOfImages = 2131230754;
+			
+			// aapt resource value: 0x7f080023
+			public const int MealTimePrefixStartTextView = 2131230755;
+			
+			// aapt resource value: 0x7f080024
+			public const int MealTimeTextView = 2131230756;
+			
+			// aapt resource value: 0x7f080025
+			public const int MealTitle = 2131230757;
+			
+			// aapt resource value: 0x7f080026
+			public const int SelectionOfProteinLayout = 2131230758;
+			
+			// aapt resource value: 0x7f080027
+			public const int StartStopButton = 2131230759;
+			
+			// aapt resource value: 0x7f080028
+			public const int amountLinearLayout = 2131230760;
+			
+			// aapt resource value: 0x7f080029
+			public const int amountTextView = 2131230761;
+			
+			// aapt resource value: 0x7f08002a
+			public const int drinkScrollView = 2131230762;
+			
+			// aapt resource value: 0x7f08002b
+			public const int imageButtonAdd = 2131230763;
+			
+			// aapt resource value: 0x7f08002c
+			public const int imageButtonSubtract = 2131230764;
+			
+			// aapt resource value: 0x7f08002d
+			public const int numberPickerSize = 2131230765;
+			
+			// aapt resource value: 0x7f08002e
+			public const int waterframLayout = 2131230766;
+			
+			// aapt resource value: 0x7f08002f
+			public const int weighTextBox = 2131230767;
+			
+			// aapt resource value: 0x7f080030
+			public const int imgBtnWithText = 2131230768;
+			
+			// aapt resource value: 0x7f080031
+			public const int txtBtnWithText = 2131230769;
+			
+			// aapt resource value: 0x7f080032
+			public const int txtTitle1 = 2131230770;
+			
+			// aapt resource value: 0x7f080033
+			public const int txtTitle2 = 2131230771;
+			
+			// aapt resource value: 0x7f080034
+			public const int linearLayout1 = 2131230772;
+			
+			// aapt resource value: 0x7f080035
+			public const int webView1 = 2131230773;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -273,6 +402,24 @@ namespace FenviVio.Daily.Droid {
 			// aapt resource value: 0x7f030009
 			public const int WelcomeView = 2130903049;
 			
+			// aapt resource value: 0x7f03000a
+			public const int Drink = 2130903050;
+			
+			// aapt resource value: 0x7f03000b
+			public const int DrinkSettings = 2130903051;
+			
+			// aapt resource value: 0x7f03000c
+			public const int Drinks = 2130903052;
+			
+			// aapt resource value: 0x7f03000d
+			public const int ExpandedProteinSelectionLayout = 2130903053;
+			
+			// aapt resource value: 0x7f03000e
+			public const int MealControlLayout = 2130903054;
+			
+			// aapt resource value: 0x7f03000f
+			public const int WelcomeLayout = 2130903055;
+			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -285,6 +432,9 @@ namespace FenviVio.Daily.Droid {
 			
 			// aapt resource value: 0x7f070000
 			public const int menuDrinkView = 2131165184;
+			
+			// aapt resource value: 0x7f070001
+			public const int Drink = 2131165185;
 			
 			static Menu() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -301,6 +451,9 @@ namespace FenviVio.Daily.Droid {
 			
 			// aapt resource value: 0x7f040001
 			public const int welcome = 2130968577;
+			
+			// aapt resource value: 0x7f040002
+			public const int body = 2130968578;
 			
 			static Raw() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -443,6 +596,69 @@ namespace FenviVio.Daily.Droid {
 			
 			// aapt resource value: 0x7f050002
 			public const int welcome_title = 2131034114;
+			
+			// aapt resource value: 0x7f05002c
+			public const int Meal_End = 2131034156;
+			
+			// aapt resource value: 0x7f05002d
+			public const int Meal_Start = 2131034157;
+			
+			// aapt resource value: 0x7f05002e
+			public const int OrganiseDay = 2131034158;
+			
+			// aapt resource value: 0x7f05002f
+			public const int Settings = 2131034159;
+			
+			// aapt resource value: 0x7f050030
+			public const int Protein_Trout = 2131034160;
+			
+			// aapt resource value: 0x7f050031
+			public const int Protein_Char = 2131034161;
+			
+			// aapt resource value: 0x7f050032
+			public const int Protein_Salmon = 2131034162;
+			
+			// aapt resource value: 0x7f050033
+			public const int Protein_Tuna = 2131034163;
+			
+			// aapt resource value: 0x7f050034
+			public const int Protein_Herring = 2131034164;
+			
+			// aapt resource value: 0x7f050035
+			public const int Protein_Sardine = 2131034165;
+			
+			// aapt resource value: 0x7f050036
+			public const int Protein_Cod = 2131034166;
+			
+			// aapt resource value: 0x7f050037
+			public const int Protein_Sole = 2131034167;
+			
+			// aapt resource value: 0x7f050038
+			public const int Protein_Perch = 2131034168;
+			
+			// aapt resource value: 0x7f050039
+			public const int Protein_Seafood = 2131034169;
+			
+			// aapt resource value: 0x7f05003a
+			public const int Protein_Eggs = 2131034170;
+			
+			// aapt resource value: 0x7f05003b
+			public const int Protein_Yogurt = 2131034171;
+			
+			// aapt resource value: 0x7f05003c
+			public const int Protein_Cheese = 2131034172;
+			
+			// aapt resource value: 0x7f05003d
+			public const int Protein_Cottage_Cheese = 2131034173;
+			
+			// aapt resource value: 0x7f05003e
+			public const int Protein_Chiken = 2131034174;
+			
+			// aapt resource value: 0x7f05003f
+			public const int Protein_Turkey = 2131034175;
+			
+			// aapt resource value: 0x7f050040
+			public const int Protein_Duck = 2131034176;
 			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
