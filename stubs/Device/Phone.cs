@@ -84,14 +84,14 @@ namespace Device
                         Line(0, Number(_ => top.SelectMenuItem(item)) + "menu \"" + item.TitleFormatted + "\" " + (item.IsEnabled ? "enabled" : "disabled"));
                 }
                 Render(top.Decor, 0, 0, 0, Platform.ScreenHeight);
-            }
-            foreach (var dialog in Platform.Dialogs.ToList())
-            {
-                Line(0, "dialog: " + dialog.Title + ": " + dialog.Message);
-                for (var i = 0; i < dialog.Buttons.Count; i++)
+                foreach (var dialog in Platform.Dialogs.Where(d => d.Owner == top).ToList())
                 {
-                    var which = i;
-                    Line(1, Number(_ => dialog.Click(which)) + "button \"" + dialog.Buttons[i].Text + "\"");
+                    Line(0, "dialog: " + dialog.Title + ": " + dialog.Message);
+                    for (var i = 0; i < dialog.Buttons.Count; i++)
+                    {
+                        var which = i;
+                        Line(1, Number(_ => dialog.Click(which)) + "button \"" + dialog.Buttons[i].Text + "\"");
+                    }
                 }
             }
             if (Platform.Keyboard != null) Line(0, "keyboard: shown");

@@ -81,8 +81,9 @@ namespace Android.Content
             if (Data != null) parts.Add("data=" + Data);
             if (MimeType != null) parts.Add("type=" + MimeType);
             if (Component != null) parts.Add("component=" + Component.Name);
-            foreach (var e in ExtrasMap ?? new Dictionary<string, object>())
-                parts.Add(e.Key + "=" + (e.Value is string[] a ? "[" + string.Join(", ", a) + "]" : e.Value is Intent i ? "{" + i + "}" : e.Value));
+            if (ExtrasMap != null)
+                parts.Add("extras {" + string.Join(", ", ExtrasMap.Select(e =>
+                    e.Key + "=" + (e.Value is string[] a ? "[" + string.Join(", ", a) + "]" : e.Value is Intent i ? "{" + i + "}" : e.Value))) + "}");
             return string.Join(" ", parts);
         }
     }
