@@ -129,6 +129,7 @@ namespace Device
                     break;
                 case NumberPicker p:
                     text.Append(" value ").Append(p.DisplayedValues?[p.Value] ?? p.Value.ToString());
+                    if (p.DisplayedValues != null) text.Append(" of ").Append(string.Join(" ", p.DisplayedValues));
                     break;
                 case ScrollView s:
                     text.Append(" scroll ").Append(s.ScrollY);
