@@ -20,6 +20,7 @@ namespace Android.Views
         internal int Id;
         internal Drawable Background;
         internal IOnTouchListener TouchListener;
+        internal float Rotation;
 
         public View(Context context) { Context = context; }
         public View(Context context, IAttributeSet attrs) : this(context) { }
@@ -27,7 +28,6 @@ namespace Android.Views
         public Context Context { get; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public ViewGroup Parent { get; internal set; }
-        public float Rotation { get; set; }
         public int Width => Platform.Size(this, false);
         public int Height => Platform.Size(this, true);
         public int MeasuredWidth { get; private set; }

@@ -110,15 +110,10 @@ namespace Android.Widget
         {
             var old = Value;
             Value = Math.Max(MinValue, Math.Min(MaxValue, value));
-            ValueChanged?.Invoke(this, new ValueChangeEventArgs(old, Value));
+            if (Value != old) ValueChanged?.Invoke(this, new ValueChangeEventArgs());
         }
 
-        public class ValueChangeEventArgs : EventArgs
-        {
-            internal ValueChangeEventArgs(int oldVal, int newVal) { OldVal = oldVal; NewVal = newVal; }
-            public int OldVal { get; }
-            public int NewVal { get; }
-        }
+        public class ValueChangeEventArgs : EventArgs { }
     }
 }
 
