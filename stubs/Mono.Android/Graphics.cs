@@ -15,7 +15,7 @@ namespace Android.Graphics
         readonly uint _argb;
 
         public Color(int r, int g, int b) : this(r, g, b, 255) { }
-        public Color(int r, int g, int b, int a) { _argb = (uint)(a << 24 | r << 16 | g << 8 | b); }
+        internal Color(int r, int g, int b, int a) { _argb = (uint)(a << 24 | r << 16 | g << 8 | b); }
 
         public static Color Rgb(int red, int green, int blue) => new Color(red, green, blue);
         public static Color Black => new Color(0, 0, 0);

@@ -77,7 +77,7 @@ namespace Java.IO
 {
     public class File
     {
-        public File(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); }
+        internal File(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); }
         public File(File parent, string child) : this(System.IO.Path.Combine(parent.AbsolutePath, child)) { }
 
         public string AbsolutePath { get; }
@@ -90,7 +90,7 @@ namespace Java.Util
 {
     public class Locale
     {
-        public Locale(string language) { Language = language; }
+        internal Locale(string language) { Language = language; }
         public string Language { get; }
     }
 }
