@@ -68,7 +68,7 @@ namespace Daily.Tests
             screen = app.Tap("#ExpandCollapseButton", "\"Dinner\"");
             Assert.Single(screen.Split("#LinearOfImages"), s => s.Contains("\"Dinner\""));
             Assert.Contains("image Settings 96x96 tint #FF3851C4 rotation 45", screen);
-            Assert.Contains("scroll 186", screen);
+            Assert.Contains("scroll 184", screen);
         }
 
         [Fact]

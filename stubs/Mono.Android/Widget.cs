@@ -36,9 +36,19 @@ namespace Android.Widget
 
     public class ScrollView : FrameLayout
     {
+        int _scrollY;
+
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
-        public int ScrollY { get; set; }
+        /// <summary>The offset never goes past the content: it is clamped to between 0 and the child's
+        /// height less the window's when set, and again when read, since sizes are laid out on reading.</summary>
+        public int ScrollY
+        {
+            get => _scrollY = Clamp(_scrollY);
+            set => _scrollY = Clamp(value);
+        }
+
+        int Clamp(int y) => Math.Max(0, Math.Min(y, (ChildCount == 0 ? 0 : Children[0].Height) - Height));
     }
 
     public class TextView : View
