@@ -50,12 +50,14 @@ namespace Android.App
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
         protected virtual void OnNewIntent(Intent intent) { }
+        protected virtual void OnDestroy() { }
         public virtual void OnBackPressed() => Finish();
 
         internal void PerformCreate() => OnCreate(null);
         internal void PerformResume() => OnResume();
         internal void PerformPause() => OnPause();
         internal void PerformNewIntent(Intent intent) => OnNewIntent(intent);
+        internal void PerformDestroy() => OnDestroy();
 
         public void SetContentView(int layoutResId) => LayoutInflater.From(this).Inflate(layoutResId, Decor, true);
         public void Finish() => Platform.Finish(this);
@@ -162,6 +164,7 @@ namespace Android.App
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
         public virtual void OnPause() { }
+        public virtual void OnDestroyView() { }
         public virtual void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater) { }
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
 
@@ -204,6 +207,7 @@ namespace Android.App
                     fragment.Resumed = false;
                     fragment.OnPause();
                 }
+                if (fragment.View != null) fragment.OnDestroyView();
                 fragment.View?.Parent?.RemoveView(fragment.View);
                 fragment.View = null;
             });

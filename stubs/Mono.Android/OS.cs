@@ -18,11 +18,17 @@ namespace Android.OS
 
     public class Handler
     {
+        readonly List<Action> _posted = new List<Action>();
+
         public bool PostDelayed(Action action, long delayMillis)
         {
+            _posted.Add(action);
             Platform.Post(action, delayMillis);
             return true;
         }
+
+        /// <summary>With a null token, takes back everything this handler posted that has not run.</summary>
+        public void RemoveCallbacksAndMessages(object token) => Platform.Unpost(_posted.Contains);
     }
 
     public interface IBinder { }

@@ -111,6 +111,7 @@ namespace Android.App
 
         // The UI loop
         internal static void Post(Action action, long delay) => Queue.Add((Clock + delay, _sequence++, action));
+        internal static void Unpost(Predicate<Action> match) => Queue.RemoveAll(q => match(q.Run));
 
         internal static void RunOnUiThread(Action action)
         {
@@ -183,6 +184,7 @@ namespace Android.App
             var wasTop = activity == Top;
             Pause(activity);
             Stack.Remove(activity);
+            activity.PerformDestroy();
             Dialogs.RemoveAll(d => d.Owner == activity);
             if (Stack.Count == 0) Foreground = false;
             else if (wasTop && Foreground) Resume(Top);
