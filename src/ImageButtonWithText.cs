@@ -80,6 +80,8 @@ namespace FenviVio.Daily.Droid
 				// bread".
 				TitleTextView1.Text = text.Substring (0, text.IndexOf (' ') + 1);
 				TitleTextView2.Text = text.Substring(text.IndexOf(' ') + 1, text.Length - text.IndexOf(' ') - 1);
+				TitleTextView1.Measure (0, 0);
+				TitleTextView2.Measure (0, 0);
 				var width = TitleTextView1.LayoutParameters.Width;
 				bool b = TitleTextView1.MeasuredWidth >= width;
 				if (b) {

@@ -19,10 +19,10 @@ namespace FenviVio.Daily.Droid
 			if (!_cache.TryGetValue(cacheKey, out theOne))
 			{
 				theOne = context.Resources.GetDrawable(imageId);
-				theOne.SetColorFilter(color, PorterDuff.Mode.Multiply);
-				// Mutate gives this drawable its own state so the filter does not spread to other
-				// users of the same resource.
+				// Mutate gives this drawable its own state before the filter is set, so the filter
+				// does not spread to other users of the same resource.
 				theOne.Mutate();
+				theOne.SetColorFilter(color, PorterDuff.Mode.Multiply);
 
 				_cache.Add(cacheKey, theOne);
 

@@ -16,6 +16,7 @@ namespace FenviVio.Daily.Droid
     public class MainActivity : Activity
     {
         private Fragment _welcomeViewFragment, _contactViewFragment,_mealViewFragment,_drinkViewFragment;
+        private readonly EventHandler _resetOnNewDay = (sender, args) => Settings.Current.ResetOnNewDay();
 
         /// <summary>
         /// Called when a notification tap reuses the running activity instead of creating a new
@@ -71,8 +72,8 @@ namespace FenviVio.Daily.Droid
                 Settings.Current.AnalyticsId = Guid.NewGuid();
 
             // Each timer tick checks for a day change, so meals and drinks reset at midnight even
-            // while the app stays open.
-            Tools.TimerTick += (sender, args) => Settings.Current.ResetOnNewDay();
+            // while the app stays open. The handler is removed again in OnDestroy.
+            Tools.TimerTick += _resetOnNewDay;
 
             SetContentView(Resource.Layout.Main);
 
@@ -222,6 +223,12 @@ namespace FenviVio.Daily.Droid
             Settings.SaveToXml(Settings.Current);
 
             Tools.SendGAnalytics(false,this);
+        }
+
+        protected override void OnDestroy()
+        {
+            Tools.TimerTick -= _resetOnNewDay;
+            base.OnDestroy();
         }
 
         /// <summary>

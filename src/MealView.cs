@@ -43,6 +43,7 @@ namespace FenviVio.Daily.Droid
         private int _expandedHeight = 0;
         private LinearLayout _mealContentLayout;
         private ScrollView _mainScrollView;
+        private EventHandler _timerTick;
 
         public override void OnCreate(Bundle savedInstanceState)
         {
@@ -121,15 +122,22 @@ namespace FenviVio.Daily.Droid
             for (int i=0;i<3;i++)
                 _mealSections[i].SetSelectedProteinIndex(Settings.Current.MealProteinIndices[i]);
 
-            // A new handler is added on every OnCreateView and none is ever removed.
-            Tools.TimerTick += delegate
+            // A handler is added on every OnCreateView and removed again in OnDestroyView.
+            _timerTick = delegate
             {
                 Activity.RunOnUiThread(()=>UpdateUIState());
             };
+            Tools.TimerTick += _timerTick;
 
             UpdateUIState();
 
             return result;
+        }
+
+        public override void OnDestroyView()
+        {
+            Tools.TimerTick -= _timerTick;
+            base.OnDestroyView();
         }
 
         private void UpdateMealSectionFrames()

@@ -52,9 +52,12 @@ namespace FenviVio.Daily.Droid
                     {
                         var i = new Intent(Intent.ActionSend);
                         i.SetType("message/rfc822");
-                        // Strips "mailto:" and passes the rest, including any query, as the
-                        // recipient.
-                        i.PutExtra(Intent.ExtraEmail, new string[] { uri.ToString().Substring(uri.Scheme.Length + 1) });
+                        // Strips "mailto:" and any query, and passes the rest as the recipient;
+                        // the query's subject and body go with the mail.
+                        i.PutExtra(Intent.ExtraEmail, new string[] { uri.ToString().Substring(uri.Scheme.Length + 1).Split('?')[0] });
+                        var query = System.Web.HttpUtility.ParseQueryString(uri.Query);
+                        if (query["subject"] != null) i.PutExtra(Intent.ExtraSubject, query["subject"]);
+                        if (query["body"] != null) i.PutExtra(Intent.ExtraText, query["body"]);
                         _context.StartActivity(Intent.CreateChooser(i, "Send Email"));
                     }
                     break;

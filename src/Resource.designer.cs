@@ -190,6 +190,9 @@ namespace FenviVio.Daily.Droid {
 			// aapt resource value: 0x7f020036
 			public const int WhiteRound = 2130837558;
 			
+			// aapt resource value: 0x7f020037
+			public const int Poultry_Chicken = 2130837559;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

@@ -53,7 +53,7 @@ namespace FenviVio.Daily.Droid
                 new Protein(){Title=Application.Context.GetString(Resource.String.Protein_Yogurt),ImageResource=Resource.Drawable.Mnf_Yogurt },
                 new Protein(){Title=Application.Context.GetString(Resource.String.Protein_Cheese),ImageResource=Resource.Drawable.Mnf_Cheese},
                 new Protein(){Title=Application.Context.GetString(Resource.String.Protein_Cottage_Cheese),ImageResource=Resource.Drawable.Mnf_CottageCheese},
-                new Protein(){Title=Application.Context.GetString(Resource.String.Protein_Chiken),ImageResource=Resource.Drawable.Fish_Tuna},
+                new Protein(){Title=Application.Context.GetString(Resource.String.Protein_Chiken),ImageResource=Resource.Drawable.Poultry_Chicken},
                 new Protein(){Title=Application.Context.GetString(Resource.String.Protein_Turkey),ImageResource=Resource.Drawable.Poultry_Turkey},
                 new Protein(){Title=Application.Context.GetString(Resource.String.Protein_Duck),ImageResource=Resource.Drawable.Poultry_Duck}
             };

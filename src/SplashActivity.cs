@@ -16,6 +16,8 @@ namespace FenviVio.Daily.Droid
         ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges=ConfigChanges.Orientation|ConfigChanges.ScreenSize)]
     public class SplashActivity : Activity
     {
+        private readonly Handler _handler = new Handler();
+
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
@@ -26,11 +28,20 @@ namespace FenviVio.Daily.Droid
 
             // Waits two seconds before opening the main screen, but skips the wait when a debugger
             // is attached.
-            new Handler().PostDelayed(() =>
+            _handler.PostDelayed(() =>
             {
                 StartActivity(typeof(MainActivity));
                 Finish();
             }, System.Diagnostics.Debugger.IsAttached ? 0 : 2000);
+        }
+
+        /// <summary>
+        /// Back during the wait finishes the splash; the main screen is then not opened.
+        /// </summary>
+        protected override void OnDestroy()
+        {
+            _handler.RemoveCallbacksAndMessages(null);
+            base.OnDestroy();
         }
     }
 }

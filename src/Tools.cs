@@ -33,8 +33,7 @@ namespace FenviVio.Daily.Droid
 
             _timer.Elapsed += (s, e) =>
             {
-                if (TimerTick != null)
-                    TimerTick(null, EventArgs.Empty);
+                TimerTick?.Invoke(null, EventArgs.Empty);
             };
 
             _timer.Start();
@@ -51,7 +50,8 @@ namespace FenviVio.Daily.Droid
 
         /// <summary>
         /// Intent equality ignores extras. Every alarm therefore shares one PendingIntent identity
-        /// through _requestCodeSender, and setting a new one replaces any earlier pending reminder.
+        /// through _requestCodeSender, and setting a new one replaces any earlier pending reminder;
+        /// UpdateCurrent gives that PendingIntent the new action and body.
         /// </summary>
         public static void CreateAlarmForNotification(string action, string body, long minutes, Context context)
         {
@@ -59,7 +59,7 @@ namespace FenviVio.Daily.Droid
             alarmIntent.PutExtra("action", action);
             alarmIntent.PutExtra("body", body);
 
-            var pendingIntent = PendingIntent.GetBroadcast(context, _requestCodeSender, alarmIntent, 0);
+            var pendingIntent = PendingIntent.GetBroadcast(context, _requestCodeSender, alarmIntent, PendingIntentFlags.UpdateCurrent);
 
             var alarmManager = (AlarmManager)context.GetSystemService(Context.AlarmService);
             // The trigger time is an absolute wall-clock time in ms. For example, 30 minutes gives

@@ -1,4 +1,5 @@
 using System;
+using Android.App;
 using FenviVio.Daily.Droid;
 using Xunit;
 
@@ -53,6 +54,16 @@ namespace Daily.Tests
             Assert.DoesNotContain("image Stop", screen);
             Assert.Matches("#txtTitle1 \"00:00:0\\d\"", screen);
             Assert.Contains("#MealTimePrefixStartTextView \"from\"", screen);
+        }
+
+        [Fact]
+        public void ProteinTitle_WithAFirstWordTooWide_IsSplitAtALaterSpace()
+        {
+            using var app = OnMealTab();
+            var button = Platform.Top.Decor.FindViewById<ImageButtonWithText>(Resource.Id.ExpandCollapseButton);
+            button.UpdateTitleText("Skimmed milk quark");
+            Assert.Equal("Skimmed milk ", button.TitleTextView1.Text);
+            Assert.Equal("quark", button.TitleTextView2.Text);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Android.App;
 using Android.Webkit;
 using FenviVio.Daily.Droid;
@@ -50,6 +51,7 @@ namespace Daily.Tests
             var welcomePage = activity.Decor.FindViewById<WebView>(Resource.Id.webView1);
 
             Assert.Contains("\"Breakfast\"", app.Tap("button_essen"));
+            var timerHandlers = TimerHandlers();
             Assert.Contains("title: Meals", app.Screen);
             Assert.Equal(3, app.Screen.Split('\n').Count(l => l.Contains("#MealTimeTextView \"--:--\"")));
             Assert.Contains("#weighTextBox \"75\"", app.Tap("button_trinken"));
@@ -64,6 +66,13 @@ namespace Daily.Tests
             Assert.Equal(4, activity.Fragments.Count);
             Assert.Same(welcomePage, activity.Decor.FindViewById<WebView>(Resource.Id.webView1));
             Assert.Contains("link \"Plan your meals\"", app.Screen);
+
+            // The meal page ticks with one handler while shown, and none while detached.
+            app.Tap("button_essen");
+            Assert.Equal(timerHandlers, TimerHandlers());
         }
+
+        static int TimerHandlers() =>
+            ((System.Delegate)typeof(Tools).GetField("TimerTick", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).GetInvocationList().Length;
     }
 }
