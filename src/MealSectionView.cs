@@ -78,8 +78,7 @@ namespace FenviVio.Daily.Droid
             TimeTextView = ControlLinearLayout.FindViewById<TextView>(Resource.Id.MealTimeTextView);
             TimePrefixTextView = ControlLinearLayout.FindViewById<TextView>(Resource.Id.MealTimePrefixStartTextView);
 
-            var layoutInflater2 = LayoutInflater.From(context);
-            ExpandedLinearLayout = (LinearLayout)layoutInflater2.Inflate(Resource.Layout.ExpandedProteinSelectionLayout, (ViewGroup)parentView, false);
+            ExpandedLinearLayout = (LinearLayout)layoutInflater.Inflate(Resource.Layout.ExpandedProteinSelectionLayout, (ViewGroup)parentView, false);
 
             var selectionOfProteinLayout = ExpandedLinearLayout.FindViewById<LinearLayout>(Resource.Id.SelectionOfProteinLayout);
             // The notch tip is drawn 60 dp from the left of the picker.
@@ -125,7 +124,7 @@ namespace FenviVio.Daily.Droid
         {
             for (int i = 0; i < _proteinButtons.Count; i++)
             {
-                _proteinButtons[i].UpdateImgButton(Settings.Proteins[i].ImageResource, i == index ? _proteinButtons[i].HighlightedColor : _proteinButtons[i].NormalColor, (i == index) ? true : false, Color.Transparent, null);
+                _proteinButtons[i].UpdateImgButton(Settings.Proteins[i].ImageResource, i == index ? _proteinButtons[i].HighlightedColor : _proteinButtons[i].NormalColor, i == index, Color.Transparent, null);
                 _proteinButtons[i].SetTitleColor(i == index ? _proteinButtons[i].HighlightedColor : Color.Black);
             }
 
@@ -143,12 +142,12 @@ namespace FenviVio.Daily.Droid
         public void SetLabelText(string timePrefixText, string timeText, string startStopText)
         {
             // The time labels turn gray when either the prefix or the button text is null.
-            var b = timePrefixText == null || startStopText == null;
+            var grayed = timePrefixText == null || startStopText == null;
 
-            TimePrefixTextView.SetTextColor(b ? Colors.DarkGray : Color.Black);
+            TimePrefixTextView.SetTextColor(grayed ? Colors.DarkGray : Color.Black);
             TimePrefixTextView.Text = timePrefixText;
 
-            TimeTextView.SetTextColor(b ? Colors.DarkGray : Color.Black);
+            TimeTextView.SetTextColor(grayed ? Colors.DarkGray : Color.Black);
             TimeTextView.Text = timeText;
 
             _startStopButton.TitleTextView1.Text = startStopText;
