@@ -83,8 +83,8 @@ namespace FenviVio.Daily.Droid
 				TitleTextView1.Measure (0, 0);
 				TitleTextView2.Measure (0, 0);
 				var width = TitleTextView1.LayoutParameters.Width;
-				bool b = TitleTextView1.MeasuredWidth >= width;
-				if (b) {
+				bool tooWide = TitleTextView1.MeasuredWidth >= width;
+				if (tooWide) {
 					int index = text.IndexOf (' ');
 					// Moves the split to each following space until both lines measure narrower
 					// than the layout width; after the last space the previous split is kept.
@@ -97,9 +97,9 @@ namespace FenviVio.Daily.Droid
 							TitleTextView2.Text = text.Substring (index + 1, text.Length - index - 1);
 							TitleTextView1.Measure (0, 0);
 							TitleTextView2.Measure (0, 0);
-							b = TitleTextView1.MeasuredWidth >= width || TitleTextView2.MeasuredWidth >= width;
+							tooWide = TitleTextView1.MeasuredWidth >= width || TitleTextView2.MeasuredWidth >= width;
 						} 
-						if (!b)
+						if (!tooWide)
 							break;
 					} while (index < text.Length);
 				}
