@@ -35,9 +35,7 @@ namespace FenviVio.Daily.Droid
                 // 2. Any other app host is consumed with no effect.
                 case ("app"):
                     {
-                        var tabIndex = uri.Host;
-
-                        switch (tabIndex)
+                        switch (uri.Host)
                         {
                             case("meal"):
                                 _actionBar.SetSelectedNavigationItem(1);
