@@ -73,7 +73,7 @@ namespace FenviVio.Daily.Droid
             {
                 var mealSectionView = new MealSectionView(_mealContentLayout, Activity, mealNames[i],
                     mealColors[i], i != 0);
-                mealSectionView.ExpandCollapseClicked = new EventHandler(ExpandCollapseClicked);
+                mealSectionView.ExpandCollapseClicked = ExpandCollapseClicked;
 
                 //Sections dem Screen hinzufügen
                 mealSectionView.ControlLinearLayout.RequestLayout();
@@ -86,7 +86,7 @@ namespace FenviVio.Daily.Droid
                 mealSectionView.ExpandedLinearLayout.LayoutParameters.Height = 0;
                 mealSectionView.ExpandedLinearLayout.RequestLayout();
 
-                mealSectionView.ProteinClicked = new EventHandler<ProteinEventArgs>(ProteinClicked);
+                mealSectionView.ProteinClicked = ProteinClicked;
                 mealSectionView.StartStopClicked += StartStopClicked;
 
                 _mealContentLayout.AddView(mealSectionView.ExpandedLinearLayout);
