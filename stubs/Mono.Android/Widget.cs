@@ -1,5 +1,5 @@
 // Stand-in of Android.Widget, Android.Webkit and Android.Text (Mono.Android cannot be had here):
-// the widgets the app looks up, with the state and events its jobs read back.
+// the widgets the app looks up, with the state and events the app reads back.
 using System;
 using System.Collections.Generic;
 using Android.App;
